@@ -119,7 +119,9 @@ namespace UnityEngine
         /// </summary>
         public void StartCoroutine(IEnumerator routine)
         {
-            Engine.Resume(new Engine.Routine { owner = this, body = routine });
+            Engine.Routine started = new Engine.Routine { owner = this, body = routine };
+            Engine.routines.Add(started);
+            Engine.Resume(started);
         }
     }
 
@@ -136,7 +138,7 @@ namespace UnityEngine
             public double resumeAt;
         }
 
-        static readonly List<Routine> routines = new List<Routine>();
+        internal static readonly List<Routine> routines = new List<Routine>();
         static double time;
 
         /// <summary>
@@ -228,10 +230,6 @@ namespace UnityEngine
             // yield return null waits for the next frame; WaitForSeconds until its time has passed.
             WaitForSeconds wait = routine.body.Current as WaitForSeconds;
             routine.resumeAt = wait == null ? time : time + wait.seconds - 1e-6;
-            if (!routines.Contains(routine))
-            {
-                routines.Add(routine);
-            }
         }
 
         internal static void Unload()

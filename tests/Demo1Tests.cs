@@ -103,7 +103,7 @@ public class Demo1Tests
         Assert.InRange(EnemyX(steps[2]), 252.1f, 261.9f);
         Assert.InRange(EnemyX(steps[3]), 251.9f, 252.01f);
         Assert.Contains("sound Kich", steps[4]);
-        Assert.Contains(" attack hp", steps[4].Substring(steps[4].IndexOf("Enemy")));
+        Assert.Matches("Enemy [^ ]+ attack hp", steps[4]);
     }
 
     [Fact]
