@@ -219,7 +219,7 @@ public class CockEnemy : MonoBehaviour
     void Fighting()
     {
         timeCount += Time.deltaTime;
-        if (timeCount > timeAttack)
+        if (timeCount > timeAttack && !hit)
         {
             anim.Play("attack");
             cameraIntro.camera.PlaySound(SoundCock.Kich);

@@ -106,6 +106,10 @@ public class cameraIntro : MonoBehaviour
 
     public void PlaySound(SoundCock s)
     {
+        if (PlayerPrefs.GetInt("sound") != 0)
+        {
+            return;
+        }
         switch(s){
             case SoundCock.Kich:
                     AudioSource.PlayClipAtPoint(Kich, transform.position);
@@ -122,7 +126,7 @@ public class cameraIntro : MonoBehaviour
     public void SwitchSound()
     {
         // Only the zero and nonzero states of the key matter here; the button shows SoundOff after
-        // the first press. PlaySound never reads this setting.
+        // the first press. PlaySound stays silent while the key is nonzero.
         if (PlayerPrefs.GetInt("sound") == 0)
         {
             btnSound.image.sprite = SoundOff;

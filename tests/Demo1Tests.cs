@@ -141,10 +141,12 @@ public class Demo1Tests
     [Fact]
     public void SoundButtonToggles()
     {
-        List<string> steps = Play("click SwitchSound\nclick SwitchSound\nclick SwitchSound\n");
+        List<string> steps = Play("click SwitchSound\n" + Start + "key J 0.1\nclick SwitchSound\nkey J 0.1\nclick SwitchSound\n");
         Assert.EndsWith("| sound SoundOff\n", steps[0]);
-        Assert.EndsWith("| sound SoundOn\n", steps[1]);
-        Assert.EndsWith("| sound SoundOff\n", steps[2]);
+        Assert.DoesNotContain("sound Kich", steps[3]);
+        Assert.EndsWith("| sound SoundOn\n", steps[4]);
+        Assert.Contains("sound Kich", steps[5]);
+        Assert.EndsWith("| sound SoundOff\n", steps[6]);
     }
 
     [Fact]
@@ -202,6 +204,11 @@ public class Demo1Tests
         Assert.DoesNotContain("sound Hit", steps[7]);
         Assert.Contains("hp 0.90 | Enemy", steps[8]);
         Assert.Contains("hp 0.80 | text", steps[8]);
+
+        string hit = "touch Player/Left_Leg Enemy/Head\nwait 0.64\n";
+        string output = string.Concat(Play(Start + "wait 2.5\n" + hit + hit + hit + hit));
+        Assert.Equal(4, Regex.Matches(output, "sound Hit").Count);
+        Assert.DoesNotContain("sound Kich", output);
     }
 
     [Fact]
