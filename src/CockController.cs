@@ -31,7 +31,7 @@ public class CockController : MonoBehaviour
         {
             cock = this;
         }
-        // Starts frozen: movement and attacks stay blocked until cameraIntro calls raedy() after
+        // Starts frozen: movement and attacks stay blocked until cameraIntro calls ready() after
         // the countdown.
         isDie = true;
     }
@@ -266,7 +266,7 @@ public class CockController : MonoBehaviour
         cameraIntro.camera.PlaySound(SoundCock.Gagay);
     }
 
-    public void raedy()
+    public void ready()
     {
         isDie = false;
     }

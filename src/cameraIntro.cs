@@ -100,7 +100,7 @@ public class cameraIntro : MonoBehaviour
             i--;
         }
         controller.gameObject.SetActive(true);
-        CockController.cock.raedy();
+        CockController.cock.ready();
         CockEnemy.enemy.ready();
     }
 
